@@ -333,8 +333,8 @@ namespace NationalInstruments.InteractivePXI
         {
             base.InitializePreferences(preferences);
 
-            bool isSelfCalSabotageToolAllowed = Core.PreferencesHelper.GetPreference<bool>(null, RFmxSelfCalAllowed, true);
-            Core.PreferencesHelper.SetPreference(null, RFmxSelfCalAllowed, isSelfCalSabotageToolAllowed);
+            bool isSelfCalAllowed = Core.PreferencesHelper.GetPreference<bool>(null, RFmxSelfCalAllowed, true);
+            Core.PreferencesHelper.SetPreference(null, RFmxSelfCalAllowed, isSelfCalAllowed);
         }
 
         /// <summary>
